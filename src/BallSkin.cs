@@ -17,7 +17,7 @@ public class BallSkin : MonoBehaviour
         // Subscribes before deactivating, so skins that are inactive still hear about skin changes
         // and can switch themselves back on.
         gameObject.SetActive(SingletonMB<InventoryManager>.Instance.GetBallSkin().m_SkinID == m_SkinID);
-        m_TrailRenderer = GetComponentInChildren<TrailRenderer>();
+        m_TrailRenderer = GetComponentInChildren<TrailRenderer>(true);
         m_Ball = SingletonMB<Ball>.Instance;
         m_Ball.OnTrailEnable += ActivateTrail;
     }

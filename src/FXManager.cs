@@ -76,7 +76,7 @@ public class FXManager : SingletonMB<FXManager>
         Instantiate(m_FxShockWavePrefab, _Target.transform.position, Quaternion.identity);
 
         // Only a shockwave from the player-controlled character slows time.
-        if (_PlayerType == PlayerType.Player)
+        if (_PlayerType == PlayerType.Human)
             SlowTime(0.2f);
 
 

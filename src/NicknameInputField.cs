@@ -14,16 +14,13 @@ public class NicknameInputField:MonoBehaviour {
 
 	public string Nickname
 	{
+		// The typed name is the user's name, so the team A banner shows it at once.
 		get {
-			// Created on first read, so the save manager is reached only once a nickname is
-			// needed.
-			if (s_PersistentNickname == null)
-				s_PersistentNickname = new PersistentVariable<string>(c_NicknamePlayerPrefKey, c_DefaultNickname);
-			return s_PersistentNickname.Value;
+			return UserInfo.Instance.Name;
 		}
 		set
 		{
-			s_PersistentNickname.Value = value;
+			UserInfo.Instance.Name = value;
 		}
 	}
 

@@ -352,6 +352,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
         Player.Team = _Team;
         Player.PlayerType = _PlayerType;
         Player.SkinController.Material = _Team == Team.A ? m_TeamAMaterial.m_TeamMat : m_TeamBMaterial.m_TeamMat;
+        Player.SkinController.ActiveSkin(_Team == Team.A ? m_TeamASkinIndex : m_TeamBSkinIndex);
         Player.m_SpawnPosition = spawns[_PlayerIndex].transform;
 
         return Player;

@@ -124,6 +124,7 @@ public class SettingsView : View<SettingsView>
 
     public void OnNoAdsButton()
     {
+        SingletonMB<IAPManager>.Instance.Purchase("com.example.ballmayhem.noads");
     }
     #endregion
 }

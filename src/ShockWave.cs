@@ -25,7 +25,7 @@ public class ShockWave
 
     public void Activate()
     {
-        if (SingletonMB<UserInfo>.Instance.IsVibration && m_Player.PlayerType == PlayerType.Player)
+        if (SingletonMB<UserInfo>.Instance.IsVibration && m_Player.PlayerType == PlayerType.Human)
             HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Heavy);
 
         // The lookup gets the squared radius (60 becomes 3600), while the FX receives the plain

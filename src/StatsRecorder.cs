@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps one player's running yards, touchdowns and tackles by listening to its own move system and
+/// Keeps one player's running yards, touchdowns, tackles and dodges by listening to its own move system and
 /// to the shared ball.
 /// </summary>
 public class StatsRecorder : MonoBehaviour {
@@ -22,6 +22,7 @@ public class StatsRecorder : MonoBehaviour {
         // Subscribes in Awake, so the Player, MoveSystem and Ball must already exist when this
         // component wakes.
         m_MoveSystem.OnTackleOpponent += OnTackle;
+        GetComponent<DodgeDetector>().OnDodge += OnDodge;
         m_Ball.OnTouchDown += OnTouchDown;
         m_Ball.OnBallHolderChange += OnBallHolderChange;
     }
@@ -54,5 +55,9 @@ public class StatsRecorder : MonoBehaviour {
 
     private void OnTackle() {
         m_Stats.m_Tackle += 1;
+    }
+
+    private void OnDodge(Player _Dodger) {
+        m_Stats.m_Dodge += 1;
     }
 }

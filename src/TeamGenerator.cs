@@ -68,9 +68,8 @@ public class TeamGenerator : MonoBehaviour {
         ScoreB = m_GameManager.ScoreTeamB;
 
         if (m_CurrentOpponent == null) {
-            // First call only: rank 5 of champion 10 with 8 teams gives 4, which the clamp below
-            // turns into 3.
-            m_CurrentOpponentIndex = Mathf.FloorToInt((float)m_PlayerRank * _SelectedTeam.Length / m_ChampionRank);
+            // First call only: rank 5 of champion 10 with 8 teams gives position 4, which is index 3.
+            m_CurrentOpponentIndex = Mathf.FloorToInt((float)m_PlayerRank * _SelectedTeam.Length / m_ChampionRank) - 1;
         } else {
             switch (DefineIAProgress(1)) {
                 case IAProgress.Harder:
@@ -84,9 +83,7 @@ public class TeamGenerator : MonoBehaviour {
             }
         }
 
-        // Every call subtracts one before clamping, so a Same result still moves the index down by
-        // one.
-        m_CurrentOpponentIndex = Mathf.Clamp(m_CurrentOpponentIndex - 1, 0, _SelectedTeam.Length - 1);
+        m_CurrentOpponentIndex = Mathf.Clamp(m_CurrentOpponentIndex, 0, _SelectedTeam.Length - 1);
         Debug.Log(m_CurrentOpponentIndex);
         m_CurrentOpponent = _SelectedTeam[m_CurrentOpponentIndex];
         SingletonMB<Dalmevan.LevelViews.ProgressionView>.Instance.DisplayDebugInfo(m_CurrentOpponent);

@@ -28,7 +28,7 @@ public class TeamRandomizer : MonoBehaviour {
 	public CharacterData DefineCharacterData(Team _Team, PlayerType _PlayerType) {
 
         // The user always gets the same traits, whatever the team.
-        if (_PlayerType == PlayerType.USER)
+        if (_PlayerType == PlayerType.Human)
             return m_UserCaracs;
 
 		if (_Team == Team.A) {

@@ -5,7 +5,7 @@ using Dalmevan.LevelViews;
 namespace Managers
 {
     /// <summary>
-    /// Owns the match clock, the score and the phase sequence from kickoff to WIN/LOSE; timing is
+    /// Owns the match clock, the score and the phase sequence from kickoff to SUCCESS/FAILURE; timing is
     /// configured in the inspector and may be overridden by cohort or game mode in Start.
     /// </summary>
     public class GameManager : SingletonMB<GameManager>
@@ -353,8 +353,8 @@ namespace Managers
             Debug.Log("LOAD GAME OVER | Overtime : " + m_IsOverTime);
             m_Ball.Holder = null;
 
-            // Anything other than a strict Team A lead counts as LOSE, including a draw.
-            GamePhase _Phase = m_ScoreTeamA > m_ScoreTeamB ? GamePhase.WIN : GamePhase.LOSE;
+            // Anything other than a strict Team A lead counts as FAILURE, including a draw.
+            GamePhase _Phase = m_ScoreTeamA > m_ScoreTeamB ? GamePhase.SUCCESS : GamePhase.FAILURE;
             m_FsmManager.ChangePhase(_Phase);
 
             RankingManager _Rank = SingletonMB<RankingManager>.Instance;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Dalmevan.LevelViews;
 using TMPro;
 using UnityEngine.UI;
-using Dalmevan.Managers;
+using Managers;
 
 
 namespace Dalmevan.LevelViews

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Dalmevan.LevelViews;
-using Dalmevan.Managers;
+using Managers;
 
 namespace Dalmevan.LevelViews
 {

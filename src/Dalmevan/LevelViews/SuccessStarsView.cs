@@ -25,7 +25,7 @@ namespace Dalmevan.LevelViews {
 		 *******************************************/
 		
 		public void OnContinueButton() {
-			
+			SingletonMB<AdsManager>.Instance.ShowFS();
 		}
 
 		/*******************************************

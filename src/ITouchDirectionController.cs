@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the drag direction from TouchDirectionController every frame.
+/// </summary>
+public interface ITouchDirectionController
+{
+    void OnMove(Vector2 _Direction);
+}

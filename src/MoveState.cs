@@ -1,0 +1,8 @@
+public enum MoveState
+{
+    Run,
+    Sprint,
+    BallHolder,
+    Bumped,
+    Ragdoll
+}

@@ -1,0 +1,6 @@
+public enum PlayerType
+{
+    Human,
+    IA,
+    Boss
+}

@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One item slot of the shop: the item's icon with its lock, novelty, equipped and selection
+/// markers. A click raises OnClick with m_ID, the item's index in the current category.
+/// </summary>
+public class ShopItemButton : MonoBehaviour
+{
+	#region Fields
+	public int m_ID;
+
+	public event Action<int> OnClick;
+
+	[SerializeField] private Image m_Icon;
+	[SerializeField] private GameObject m_Lock;
+	[SerializeField] private GameObject m_Novelty;
+	[SerializeField] private GameObject m_Equipped;
+	[SerializeField] private GameObject m_Selected;
+
+	/// <summary>
+	/// Null while no item is loaded.
+	/// </summary>
+	private UnlockableData m_Data;
+	#endregion
+
+	#region Public methods
+	/// <summary>
+	/// The UI button's handler.
+	/// </summary>
+	public void Click()
+	{
+		if (OnClick != null)
+			OnClick(m_ID);
+	}
+
+	public void Load(UnlockableData _Data)
+	{
+		m_Data = _Data;
+		gameObject.SetActive(true);
+		_Data.Show(m_Icon);
+		Refresh();
+	}
+
+	public void Unload()
+	{
+		m_Data = null;
+		gameObject.SetActive(false);
+	}
+
+	public void SetSelected(bool _Selected)
+	{
+		m_Selected.SetActive(_Selected);
+	}
+
+	/// <summary>
+	/// Re-reads the lock, novelty and equipped state of the loaded item.
+	/// </summary>
+	public void Refresh()
+	{
+		if (m_Data == null)
+			return;
+
+		m_Lock.SetActive(!m_Data.Unlocked);
+		m_Novelty.SetActive(m_Data.Novelty);
+		m_Equipped.SetActive(IsEquipped());
+	}
+	#endregion
+
+	#region Private methods
+	/// <summary>
+	/// Equipped when the category holding this item at m_ID has m_ID equipped.
+	/// </summary>
+	private bool IsEquipped()
+	{
+		InventoryManager inventory = SingletonMB<InventoryManager>.Instance;
+		foreach (ShopView.EShopCategory category in Enum.GetValues(typeof(ShopView.EShopCategory)))
+		{
+			UnlockableData[] data = inventory.GetCategoryData(category);
+			if (data != null && m_ID < data.Length && data[m_ID] == m_Data)
+				return inventory.GetEquippedID(category) == m_ID;
+		}
+		return false;
+	}
+	#endregion
+}

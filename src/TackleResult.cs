@@ -1,0 +1,5 @@
+public enum TackleResult
+{
+    Success,
+    Failure
+}
