@@ -170,8 +170,7 @@ namespace Host
                 if (child.GetComponent<Image>() && child.GetComponent<Image>().sprite) parts.Add("sprite " + child.GetComponent<Image>().sprite.name);
                 if (child.GetComponent<InputField>()) parts.Add("input \"" + child.GetComponent<InputField>().text + "\"");
                 if (child.GetComponent<Slider>()) parts.Add("slider " + child.GetComponent<Slider>().value.ToString("0.00", CultureInfo.InvariantCulture));
-                if (parts.Count > 0 || child.childCount == 0)
-                    _Text.AppendLine(_Indent + child.name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
+                _Text.AppendLine(_Indent + child.name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
                 Describe(child, _Indent + "  ", _Text);
             }
         }
