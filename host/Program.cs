@@ -12,7 +12,15 @@ namespace Host
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                string output = Session.Run(line);
+                string output;
+                try
+                {
+                    output = Session.Run(line);
+                }
+                catch (Exception e)
+                {
+                    output = "cannot do \"" + line + "\": " + (e.InnerException ?? e).Message + "\n";
+                }
                 if (output == null)
                     break;
                 Console.Write(output);

@@ -107,7 +107,8 @@ namespace Host
         static void Call(object _Target, string _Method, params string[] _Arguments)
         {
             MethodInfo method = _Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .First(m => m.Name == _Method && m.GetParameters().Length == _Arguments.Count(a => a != null));
+                .FirstOrDefault(m => m.Name == _Method && m.GetParameters().Length == _Arguments.Count(a => a != null))
+                ?? throw new MissingMethodException(_Target.GetType().Name, _Method);
             object[] values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, _Arguments[i])
                 : Convert.ChangeType(_Arguments[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             method.Invoke(_Target, values);
@@ -115,13 +116,13 @@ namespace Host
 
         static IEnumerable<Component> All(string _Type)
         {
-            Type type = typeof(GameModeView).Assembly.GetTypes().First(t => t.Name == _Type);
+            Type type = typeof(GameModeView).Assembly.GetTypes().FirstOrDefault(t => t.Name == _Type) ?? throw new TypeLoadException("no " + _Type);
             return Object.FindObjectsOfType<Component>().Where(c => type.IsInstanceOfType(c));
         }
 
         static Component Find(string _Type)
         {
-            return All(_Type).First();
+            return All(_Type).FirstOrDefault() ?? throw new MissingMemberException("no " + _Type + " on screen");
         }
 
         static float Number(string _Text)

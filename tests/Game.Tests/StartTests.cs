@@ -19,7 +19,7 @@ namespace Game.Tests
             Assert.Contains("[SettingsView]", screen);
             Assert.Equal(6, Players.Count(p => p.Team == Team.A));
             Assert.Equal(6, Players.Count(p => p.Team == Team.B));
-            Assert.All(Players, p => Assert.False(string.IsNullOrEmpty(p.m_Label.GetComponentInChildren<TMPro.TMP_Text>().text)));
+            Assert.All(Players, p => Assert.False(string.IsNullOrEmpty(p.m_Label.GetComponentInChildren<TMPro.TMP_Text>(true).text)));
             Assert.Equal("You", Dalmevan.LevelViews.ProgressionView.Instance.m_NameTeamA.text);
             Assert.NotEmpty(Dalmevan.LevelViews.ProgressionView.Instance.m_NameTeamB.text);
             Assert.NotNull(Dalmevan.LevelViews.ProgressionView.Instance.m_RankTeamB.sprite);
