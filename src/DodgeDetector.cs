@@ -51,7 +51,8 @@ public class DodgeDetector : MonoBehaviour
 
         for (int i = 0; i < _Near.Count; i++)
         {
-            if (!m_CloseOpponents.Contains(_Near[i]))
+            // A tackled opponent lies out of play: passing it is no dodge.
+            if (!m_CloseOpponents.Contains(_Near[i]) && _Near[i].State != MoveState.Ragdoll)
                 m_CloseOpponents.Add(_Near[i]);
         }
     }

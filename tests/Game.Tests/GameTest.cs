@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -43,6 +44,8 @@ namespace Game.Tests
             SROptions.Current.ShockWave = false;
             SROptions.Current.AutoRun = false;
             DalmevanSauce.RewardedVideoWatched = true;
+            // The SDK keeps premium in memory only, so a new process starts unpaid.
+            typeof(DalmevanSauce).GetField("s_IsPremium", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             UnityEngine.Random.InitState(7);
             m_Logs.Clear();
             Session.Start();
