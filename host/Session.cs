@@ -170,6 +170,9 @@ namespace Host
                 if (child.GetComponent<TMP_Text>()) parts.Add("\"" + child.GetComponent<TMP_Text>().text + "\"");
                 if (child.GetComponent<Image>() && child.GetComponent<Image>().sprite) parts.Add("sprite " + child.GetComponent<Image>().sprite.name);
                 if (child.GetComponent<InputField>()) parts.Add("input \"" + child.GetComponent<InputField>().text + "\"");
+                Animator animator = child.GetComponent<Animator>();
+                if (animator && (animator.CurrentState != null || animator.Triggers.Count > 0))
+                    parts.Add("animation " + (animator.Triggers.Count > 0 ? animator.Triggers.Last() : animator.CurrentState));
                 if (child.GetComponent<Slider>()) parts.Add("slider " + child.GetComponent<Slider>().value.ToString("0.00", CultureInfo.InvariantCulture));
                 _Text.AppendLine(_Indent + child.name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
                 Describe(child, _Indent + "  ", _Text);
