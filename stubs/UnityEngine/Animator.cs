@@ -24,9 +24,5 @@ namespace UnityEngine
                 Triggers.Add(name);
         }
 
-        public void ResetTrigger(string name)
-        {
-            Triggers.Remove(name);
-        }
     }
 }

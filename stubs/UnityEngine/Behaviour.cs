@@ -18,9 +18,5 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return e_Enabled && e_GameObject.activeInHierarchy; }
-        }
     }
 }

@@ -7,6 +7,5 @@ namespace UnityEngine
 
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
 
-        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }

@@ -18,12 +18,9 @@ namespace UnityEngine
 
         /// <summary>Only the left button (0) exists here.</summary>
         public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
-        public static bool GetMouseButton(int button) => button == 0 && s_MouseHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
 
         public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
-        /// <summary>A simulated key is a tap: held during the same single frame as its Down.</summary>
-        public static bool GetKey(KeyCode key) => s_KeysDown.Contains(key);
         #endregion
 
         #region Host and test API (not Unity)

@@ -71,11 +71,6 @@ namespace UnityEngine
             EngineLoop.CancelInvokes(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.s_Invokes.Exists(i => ReferenceEquals(i.Owner, this) && i.Method == methodName);
-        }
-
         #endregion
     }
 }

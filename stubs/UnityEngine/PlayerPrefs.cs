@@ -37,13 +37,6 @@ namespace UnityEngine
             return s_Values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            EnsureLoaded();
-            s_Values.Remove(key);
-            Save();
-        }
-
         public static void DeleteAll()
         {
             EnsureLoaded();

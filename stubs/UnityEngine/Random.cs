@@ -27,15 +27,5 @@ namespace UnityEngine
         /// <summary>A float in 0..1.</summary>
         public static float value => (float)s_Random.NextDouble();
 
-        /// <summary>A point inside (or on) the circle of radius 1.</summary>
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = s_Random.NextDouble() * Math.PI * 2;
-                double radius = Math.Sqrt(s_Random.NextDouble());
-                return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
-            }
-        }
     }
 }

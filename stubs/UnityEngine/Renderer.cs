@@ -44,7 +44,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public bool emitting = true;
 
         /// <summary>Removes the trail's points (nothing is drawn here).</summary>
         public void Clear()

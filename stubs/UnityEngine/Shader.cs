@@ -12,11 +12,5 @@ namespace UnityEngine
             s_GlobalFloats[name] = value;
         }
 
-        /// <summary>0 for a name never set.</summary>
-        public static float GetGlobalFloat(string name)
-        {
-            float value;
-            return s_GlobalFloats.TryGetValue(name, out value) ? value : 0f;
-        }
     }
 }

@@ -71,12 +71,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return e_LocalRotation.eulerAngles; }
-            set { e_LocalRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -89,13 +83,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : rotation * translation;
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction != Vector3.zero)
-                rotation = Quaternion.LookRotation(direction, Vector3.up);
         }
 
         private static Vector3 InverseScale(Vector3 _Value, Vector3 _Scale)
@@ -182,19 +169,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(e_Parent, null) ? 0 : e_Parent.e_Children.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (ReferenceEquals(e_Parent, null))
-                return;
-            e_Parent.e_Children.Remove(this);
-            e_Parent.e_Children.Add(this);
         }
 
         public IEnumerator GetEnumerator()
