@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform (Unity engine): keeps local position, rotation, scale and the parent/child tree;
 // world values are computed through the parents.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Vector3 e_LocalPosition = Vector3.zero;
         private Quaternion e_LocalRotation = Quaternion.identity;
@@ -100,11 +99,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get { return ReferenceEquals(e_Parent, null) ? this : e_Parent.root; }
-        }
-
         public int childCount
         {
             get { return e_Children.Count; }
@@ -169,11 +163,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(e_Children).GetEnumerator();
         }
 
         #endregion

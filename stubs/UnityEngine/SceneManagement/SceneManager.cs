@@ -5,15 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex { get; internal set; }
-    }
-
     public class SceneManager
     {
         private static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
-        private static int s_ActiveScene = -1;
 
         /// <summary>Not Unity: what building the scene of this build index does.</summary>
         public static void RegisterScene(int buildIndex, Action build)
@@ -30,11 +24,6 @@ namespace UnityEngine.SceneManagement
                 LoadNow(sceneBuildIndex);
         }
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene { buildIndex = s_ActiveScene };
-        }
-
         internal static void LoadNow(int _BuildIndex)
         {
             Action build;
@@ -48,7 +37,6 @@ namespace UnityEngine.SceneManagement
                 if (!go.e_Destroyed && !go.e_IsAsset && !go.e_DontDestroy && ReferenceEquals(go.transform.parent, null))
                     EngineLoop.DestroyNow(go);
             }
-            s_ActiveScene = _BuildIndex;
             EngineLoop.s_AwakeHold++;
             try
             {
@@ -64,7 +52,6 @@ namespace UnityEngine.SceneManagement
         internal static void EngineClear()
         {
             s_Scenes.Clear();
-            s_ActiveScene = -1;
         }
     }
 }
