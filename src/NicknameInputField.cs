@@ -6,9 +6,6 @@ using RandomizeSuite;
 [RequireComponent(typeof(InputField))]
 public class NicknameInputField:MonoBehaviour {
 	const string c_DefaultNickname = "You";
-	const string c_NicknamePlayerPrefKey = "nickname";
-
-	public static PersistentVariable<string> s_PersistentNickname;
 
 	InputField	m_InputField;
 

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         #region State
         private static Vector3 s_MousePosition;
-        private static bool s_MouseHeld;
         private static bool s_MouseDown;
         private static bool s_MouseUp;
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
@@ -28,7 +27,6 @@ namespace UnityEngine
         public static void SimulateMouseDown(Vector3 screenPos)
         {
             s_MousePosition = screenPos;
-            s_MouseHeld = true;
             s_MouseDown = true;
         }
 
@@ -42,7 +40,6 @@ namespace UnityEngine
         public static void SimulateMouseUp(Vector3 screenPos)
         {
             s_MousePosition = screenPos;
-            s_MouseHeld = false;
             s_MouseUp = true;
         }
 
@@ -64,7 +61,6 @@ namespace UnityEngine
         public static void Reset()
         {
             EndFrame();
-            s_MouseHeld = false;
             s_MousePosition = Vector3.zero;
         }
         #endregion

@@ -39,7 +39,6 @@ namespace Game.Tests
             UserInfo.s_PersistentVibration = null;
             UserInfo.s_PersistentCurrency = null;
             RankingManager.s_PersistentXP = null;
-            NicknameInputField.s_PersistentNickname = null;
             SROptions.Current.AllyPass = false;
             SROptions.Current.ShockWave = false;
             SROptions.Current.AutoRun = false;
