@@ -65,6 +65,10 @@ namespace Host
                     else Input.SimulateMouseUp(point);
                     EngineLoop.Step();
                     return "";
+                case "close" when arg == "video":
+                    // The user closes the next rewarded video before its end.
+                    DalmevanSauce.RewardedVideoWatched = false;
+                    return "";
                 case "key":
                     Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                     EngineLoop.Step();
@@ -75,33 +79,58 @@ namespace Host
         }
 
         /// <summary>
-        /// "Type.Method [argument]" presses a screen's button (SROptions for the debug panel); "Type value" presses the
-        /// button of that type whose id or category is value.
+        /// "Type.Method [argument]" presses a screen's button where it shows (SROptions for the debug panel, always open);
+        /// "Type value" presses the shown button of that type whose id or category is value. As on the device, the
+        /// finger is pressed and lifted where the pointer is.
         /// </summary>
         static string Tap(string _Target, string _Argument)
         {
             int dot = _Target.IndexOf('.');
+            Action press;
             if (dot < 0)
             {
-                foreach (Component button in All(_Target))
-                {
-                    FieldInfo id = button.GetType().GetField("m_ID") ?? button.GetType().GetField("m_Category");
-                    if (button.gameObject.activeInHierarchy && id.GetValue(button).ToString() == _Argument)
-                        Call(button, "Click");
-                }
+                Component button = All(_Target).FirstOrDefault(b => Shown(b.gameObject)
+                    && (b.GetType().GetField("m_ID") ?? b.GetType().GetField("m_Category")).GetValue(b).ToString() == _Argument)
+                    ?? throw new MissingMemberException("no " + _Target + " " + _Argument + " on screen");
+                press = () => Call(button, "Click");
             }
             else if (_Target.StartsWith("SROptions."))
             {
                 PropertyInfo option = typeof(SROptions).GetProperty(_Target.Substring(dot + 1));
-                if (option != null)
-                    option.SetValue(SROptions.Current, Convert.ChangeType(_Argument, option.PropertyType, CultureInfo.InvariantCulture));
-                else
-                    Call(SROptions.Current, _Target.Substring(dot + 1));
+                SROptions.NumberRangeAttribute range = option?.GetCustomAttribute<SROptions.NumberRangeAttribute>();
+                object value = option == null ? null : range == null ? _Argument
+                    : Math.Clamp(double.Parse(_Argument, CultureInfo.InvariantCulture), range.Min, range.Max);
+                press = () =>
+                {
+                    if (option != null)
+                        option.SetValue(SROptions.Current, Convert.ChangeType(value, option.PropertyType, CultureInfo.InvariantCulture));
+                    else
+                        Call(SROptions.Current, _Target.Substring(dot + 1));
+                };
             }
             else
-                Call(Find(_Target.Substring(0, dot)), _Target.Substring(dot + 1), _Argument);
+            {
+                if (!SceneBuilder.s_Buttons.TryGetValue(_Target, out GameObject button) || !Shown(button))
+                    throw new MissingMemberException("no " + _Target + " button on screen");
+                Component handler = Find(_Target.Substring(0, dot));
+                press = () => Call(handler, _Target.Substring(dot + 1), _Argument);
+            }
+            Input.SimulateMouseDown(Input.mousePosition);
+            Input.SimulateMouseUp(Input.mousePosition);
+            press();
             EngineLoop.Step();
             return "";
+        }
+
+        /// <summary>
+        /// Whether the object is active and no screen it lies on is hidden.
+        /// </summary>
+        static bool Shown(GameObject _Object)
+        {
+            for (Transform t = _Object.transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() && t.GetComponent<CanvasGroup>().alpha <= 0f)
+                    return false;
+            return _Object.activeInHierarchy;
         }
 
         static void Call(object _Target, string _Method, params string[] _Arguments)

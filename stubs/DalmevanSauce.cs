@@ -9,7 +9,7 @@ using UnityEngine.Purchasing;
 public static class DalmevanSauce
 {
     #region Test hooks (not SDK)
-    /// <summary>What ShowRewardedVideo reports to its callback (tests may set it false).</summary>
+    /// <summary>What the next ShowRewardedVideo reports to its callback (the start's "close video" or a test may set it false).</summary>
     public static bool RewardedVideoWatched = true;
     #endregion
 
@@ -50,11 +50,13 @@ public static class DalmevanSauce
             callback();
     }
 
-    /// <summary>The video "ends" at once: the callback gets RewardedVideoWatched before this returns.</summary>
+    /// <summary>The video "ends" at once: the callback gets RewardedVideoWatched before this returns; the one after is watched.</summary>
     public static void ShowRewardedVideo(Action<bool> callback)
     {
-        Debug.Log("[Sauce] ShowRewardedVideo watched=" + RewardedVideoWatched);
-        callback(RewardedVideoWatched);
+        bool watched = RewardedVideoWatched;
+        RewardedVideoWatched = true;
+        Debug.Log("[Sauce] ShowRewardedVideo watched=" + watched);
+        callback(watched);
     }
     #endregion
 

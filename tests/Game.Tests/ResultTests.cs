@@ -150,12 +150,10 @@ namespace Game.Tests
             Win();
             int xp = RankingManager.Instance.XP;
 
-            DalmevanSauce.RewardedVideoWatched = false;
-            Do("tap SuccessView.OnShowRV", "wait 0.5");
+            Do("close video", "tap SuccessView.OnShowRV", "wait 0.5");
             Assert.True(SuccessView.Instance.m_BonusButton.activeSelf);
             Assert.Equal(xp, RankingManager.Instance.XP);
 
-            DalmevanSauce.RewardedVideoWatched = true;
             Do("tap SuccessView.OnShowRV");
             Assert.False(SuccessView.Instance.m_BonusButton.activeSelf);
             Do("wait 0.5");

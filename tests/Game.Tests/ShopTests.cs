@@ -124,7 +124,8 @@ namespace Game.Tests
         public void PurchasesAnswerUnpaidUnlessMadeToSucceed()
         {
             Launch();
-            Do("tap IAPManager.Purchase com.example.ballmayhem.diamond1");
+            Assert.Throws<System.MissingMemberException>(() => Do("tap IAPManager.Purchase com.example.ballmayhem.diamond1"));
+            Do("tap CurrencyView.OnIAPButton", "tap IAPManager.Purchase com.example.ballmayhem.diamond1");
             Assert.Contains("\"PURCHASE FAILED\"", Screen());
             Assert.Equal(0, UserInfo.Instance.Currency);
 
@@ -137,7 +138,7 @@ namespace Game.Tests
             Assert.Contains("\"NO-ADS PURCHASED!\"", Screen());
             Assert.True(DalmevanSauce.IsPremium());
 
-            Do("tap SettingsView.OnRestoreButton");
+            Do("tap SettingsView.OnSettingsButton", "tap SettingsView.OnRestoreButton");
             Assert.Contains("[Sauce] RestorePurchases", m_Logs);
             Assert.Equal(450, UserInfo.Instance.Currency);
         }
@@ -152,11 +153,11 @@ namespace Game.Tests
             Do("tap SettingsView.OnSettingsButton");
             Assert.All(settings.m_Buttons, b => Assert.False(b.activeSelf));
 
-            Do("tap SettingsView.OnVibrationButton");
+            Do("tap SettingsView.OnSettingsButton", "tap SettingsView.OnVibrationButton");
             Assert.Same(settings.m_NoVibrationSprite, settings.m_VibrationImage.sprite);
             Launch();
             Assert.False(UserInfo.Instance.IsVibration);
-            Do("tap SettingsView.OnVibrationButton");
+            Do("tap SettingsView.OnSettingsButton", "tap SettingsView.OnVibrationButton");
             Assert.True(UserInfo.Instance.IsVibration);
 
             Do("tap SettingsView.OnGdprButton", "tap SettingsView.OnNoAdsButton");
@@ -183,7 +184,7 @@ namespace Game.Tests
             Game.AddCurrency(250);
             RankingManager.Instance.XP = 5;
             Do("tap MainMenuView.OnShopButton", "tap ShopItemButton 1", "tap ShopView.OnUnlockButton", "tap ShopView.OnBackButton");
-            Do("type NicknameInputField Ann", "tap SettingsView.OnVibrationButton");
+            Do("type NicknameInputField Ann", "tap SettingsView.OnSettingsButton", "tap SettingsView.OnVibrationButton");
 
             Launch();
             string screen = Screen();

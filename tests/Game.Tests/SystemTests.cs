@@ -204,6 +204,24 @@ namespace Game.Tests
             Assert.Equal(new Vector2(0, 1), drag.m_Directions[frames]);
             Assert.Equal(new Vector2(-1, 0), drag.m_Directions[frames + 1]);
         }
+        // The start presses only a shown button, with a finger lifted where the pointer is; the debug panel keeps its ranges
+        [Fact]
+        public void TheStartPressesOnlyShownButtons()
+        {
+            Launch();
+            Assert.Throws<MissingMemberException>(() => Do("tap GameManager.AddCurrency 1000"));
+            Do("tap MainMenuView.OnShopButton", "tap ShopItemButton 4");
+            Assert.Throws<MissingMemberException>(() => Do("tap ShopView.OnEquip"));
+            Assert.Equal(0, UserInfo.Instance.Currency);
+            Assert.Equal(0, InventoryManager.Instance.GetEquippedID(ShopView.EShopCategory.COLOR));
+
+            Do("tap SROptions.Pitch 2");
+            Assert.Equal(1, SROptions.Current.Pitch);
+
+            Do("down 540 800", "move 540 1100", "up 540 1100", "tap SROptions.Restart", "tap MainMenuView.OnPlayButton", "wait 0.5");
+            Assert.True((User.transform.position - User.m_SpawnPosition.position).magnitude < 1f);
+        }
+
         [Fact]
         public void NameExampleLogsTenNamesOfItsPool()
         {
