@@ -76,9 +76,11 @@ public class PlayerManager : SingletonMB<PlayerManager>
     private void OnGameStart()
     {
         
-        // Re-reads inventory choices at game start so an opponent skin or colour picked since
-        // Initialize is applied before the banners are rebuilt.
+        // Re-reads inventory choices at game start so the skin and colour equipped since
+        // Initialize, and the opponents' new ones, are applied before the banners are rebuilt.
         SetOpponentsSkin();
+        SetCharactersSkin(Team.A, m_TeamASkinIndex);
+        SetCharactersColor(Team.A, m_TeamAMaterial.m_TeamMat);
         CreateTeamBanners();
     }
     

@@ -104,6 +104,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TeamAWearsWhatIsEquippedInTheMatchThatFollows()
+        {
+            Launch();
+            Item("color04").Progress = 1;
+            Item("skin02").Progress = 50;
+
+            Do("tap MainMenuView.OnShopButton", "tap ShopItemButton 3", "tap ShopCategoryButton SKIN", "tap ShopItemButton 1",
+                "tap ShopView.OnBackButton", "tap MainMenuView.OnPlayButton");
+            Assert.Equal(6, Players.Count(p => p.Team == Team.A && MaterialOf(p.SkinController) == "Team_Green" && SkinShown(p.SkinController, 1)));
+            Assert.All(Players.Where(p => p.Team == Team.B), p => Assert.NotEqual("Team_Green", MaterialOf(p.SkinController)));
+        }
+
+        [Fact]
         public void PlayingUnlocksItemsWithThePopupAndTheTooltipShowsProgress()
         {
             Launch();
