@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        public float speed = 1f;
-
         /// <summary>Read-back (not Unity): the state name last given to Play, or null.</summary>
         public string CurrentState { get; private set; }
 

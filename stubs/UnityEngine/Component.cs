@@ -26,9 +26,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return e_GameObject.GetComponent<T>(); }
         public Component GetComponent(System.Type type) { return e_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return e_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return e_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return e_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return e_GameObject.GetComponentInParent<T>(); }
     }
 }

@@ -85,8 +85,6 @@ namespace UnityEngine
                 Time.deltaTime = delta;
                 Time.unscaledDeltaTime = FrameTime;
                 Time.time = (float)s_Time;
-                Time.unscaledTime = (float)s_UnscaledTime;
-                Time.realtimeSinceStartup = (float)s_UnscaledTime;
 
                 foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 {

@@ -129,17 +129,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var found = new List<T>();
-            foreach (Component c in e_Components)
-            {
-                if (c is T)
-                    found.Add((T)(object)c);
-            }
-            return found.ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -152,19 +141,6 @@ namespace UnityEngine
             var found = new List<T>();
             CollectInChildren(found, includeInactive, false);
             return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; !ReferenceEquals(t, null); t = t.parent)
-            {
-                if (!t.gameObject.activeInHierarchy)
-                    continue;
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                    return found;
-            }
-            return default(T);
         }
 
         /// <summary>Depth first, this object first; inactive objects (and their children) are skipped unless asked.</summary>

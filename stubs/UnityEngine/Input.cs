@@ -75,7 +75,6 @@ namespace UnityEngine
         Return = 13,
         Escape = 27,
         Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,

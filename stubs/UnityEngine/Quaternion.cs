@@ -107,22 +107,6 @@ namespace UnityEngine
 
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-        /// <summary>Angle in degrees between two rotations.</summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
-        private static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f)
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
-        }
-
         public Quaternion normalized
         {
             get
@@ -130,47 +114,6 @@ namespace UnityEngine
                 float mag = (float)Math.Sqrt(Dot(this, this));
                 return mag < Mathf.Epsilon ? identity : new Quaternion(x / mag, y / mag, z / mag, w / mag);
             }
-        }
-
-        /// <summary>Euler angles in degrees, each in [0, 360), such that Euler(result) gives this rotation.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Matrix elements of the rotation (row, column), in double for precision near +-90 degrees.
-                double qx = x, qy = y, qz = z, qw = w;
-                double m00 = 1 - 2 * (qy * qy + qz * qz);
-                double m02 = 2 * (qx * qz + qw * qy);
-                double m10 = 2 * (qx * qy + qw * qz);
-                double m11 = 1 - 2 * (qx * qx + qz * qz);
-                double m12 = 2 * (qy * qz - qw * qx);
-                double m20 = 2 * (qx * qz - qw * qy);
-                double m22 = 1 - 2 * (qx * qx + qy * qy);
-                double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
-                double ex = Math.Atan2(-m12, cosX);
-                double ey, ez;
-                if (cosX > 1e-6)
-                {
-                    ey = Math.Atan2(m02, m22);
-                    ez = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    // Gimbal lock: put all of the turn around y.
-                    ey = Math.Atan2(-m20, m00);
-                    ez = 0;
-                }
-                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
-            }
-            set { this = Euler(value); }
-        }
-
-        private static float Wrap(double radians)
-        {
-            float degrees = (float)(radians * Mathf.Rad2Deg) % 360f;
-            if (degrees < 0f)
-                degrees += 360f;
-            return degrees >= 360f || degrees == 0f ? 0f : degrees; // also turns -0 into 0
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs) => new Quaternion(

@@ -23,9 +23,5 @@ namespace UnityEngine
         /// <summary>A float between minInclusive and maxInclusive.</summary>
         public static float Range(float minInclusive, float maxInclusive) =>
             minInclusive + (float)s_Random.NextDouble() * (maxInclusive - minInclusive);
-
-        /// <summary>A float in 0..1.</summary>
-        public static float value => (float)s_Random.NextDouble();
-
     }
 }

@@ -64,12 +64,6 @@ namespace UnityEngine
             get { return ReferenceEquals(e_Parent, null) ? e_LocalScale : Vector3.Scale(e_Parent.lossyScale, e_LocalScale); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
