@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the Animator state named after the player's MoveState, and tells when the body runs faster
-/// than its maximum speed.
+/// Tells when the body runs faster than its maximum speed.
 /// </summary>
 public class AnimatorController : MonoBehaviour
 {
@@ -15,7 +14,6 @@ public class AnimatorController : MonoBehaviour
     // Speed lerps toward the maximum from above without quite reaching it, hence a small margin.
     private const float c_OverSpeedMargin = 1f;
 
-    private Player m_Player;
     private PhysicBody m_PhysicBody;
     private bool m_IsOverSpeed;
     #endregion
@@ -23,9 +21,7 @@ public class AnimatorController : MonoBehaviour
     #region Monobehaviour methods
     private void Awake()
     {
-        m_Player = GetComponent<Player>();
         m_PhysicBody = GetComponent<PhysicBody>();
-        m_Player.OnStateChange += OnStateChange;
     }
 
     private void Update()
@@ -38,19 +34,6 @@ public class AnimatorController : MonoBehaviour
         m_IsOverSpeed = _IsOverSpeed;
         if (OnOverSpeed != null)
             OnOverSpeed.Invoke(m_IsOverSpeed);
-    }
-    #endregion
-
-    #region Private methods
-    private void OnStateChange(MoveState _State)
-    {
-        if (_State == m_Player.State)
-            return;
-
-        // Looked up each time: the active skin carries the Animator in use.
-        Animator _Animator = GetComponentInChildren<Animator>();
-        if (_Animator)
-            _Animator.Play(_State.ToString());
     }
     #endregion
 }

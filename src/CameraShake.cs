@@ -9,17 +9,13 @@ public class CameraShake : SingletonMB<CameraShake>
 {
 	public enum ShakePower
 	{
-		Light,
-		Medium,
 		Heavy
 	}
 
 	#region Fields
-	/// <summary>
-	/// Duration (real seconds) and amplitude (world units) per ShakePower, in enum order.
-	/// </summary>
-	private static readonly float[] s_Durations = { 0.15f, 0.25f, 0.4f };
-	private static readonly float[] s_Amplitudes = { 2f, 4f, 8f };
+	// Duration (real seconds) and amplitude (world units) of a Heavy shake.
+	private const float c_Duration = 0.4f;
+	private const float c_Amplitude = 8f;
 
 	private bool m_Shaking;
 	private Vector3 m_RestPosition;
@@ -33,20 +29,18 @@ public class CameraShake : SingletonMB<CameraShake>
 			StopAllCoroutines();
 			transform.localPosition = m_RestPosition;
 		}
-		StartCoroutine(ShakeRoutine(_Power));
+		StartCoroutine(ShakeRoutine());
 	}
 
-	IEnumerator ShakeRoutine(ShakePower _Power)
+	IEnumerator ShakeRoutine()
 	{
 		m_Shaking = true;
 		m_RestPosition = transform.localPosition;
 
-		float duration = s_Durations[(int)_Power];
-		float amplitude = s_Amplitudes[(int)_Power];
 		float elapsed = 0f;
-		while (elapsed < duration)
+		while (elapsed < c_Duration)
 		{
-			transform.localPosition = m_RestPosition + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * amplitude;
+			transform.localPosition = m_RestPosition + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * c_Amplitude;
 			yield return null;
 			elapsed += Time.unscaledDeltaTime;
 		}

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One item slot of the shop: the item's icon with its lock, novelty, equipped and selection
-/// markers. A click raises OnClick with m_ID, the item's index in the current category.
+/// One item slot of the shop: the item's icon with its lock, novelty and selection markers.
+/// A click raises OnClick with m_ID, the item's index in the current category.
 /// </summary>
 public class ShopItemButton : MonoBehaviour
 {
@@ -16,7 +16,6 @@ public class ShopItemButton : MonoBehaviour
 	[SerializeField] private Image m_Icon;
 	[SerializeField] private GameObject m_Lock;
 	[SerializeField] private GameObject m_Novelty;
-	[SerializeField] private GameObject m_Equipped;
 	[SerializeField] private GameObject m_Selected;
 
 	/// <summary>
@@ -55,7 +54,7 @@ public class ShopItemButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Re-reads the lock, novelty and equipped state of the loaded item.
+	/// Re-reads the lock and novelty state of the loaded item.
 	/// </summary>
 	public void Refresh()
 	{
@@ -64,24 +63,6 @@ public class ShopItemButton : MonoBehaviour
 
 		m_Lock.SetActive(!m_Data.Unlocked);
 		m_Novelty.SetActive(m_Data.Novelty);
-		m_Equipped.SetActive(IsEquipped());
-	}
-	#endregion
-
-	#region Private methods
-	/// <summary>
-	/// Equipped when the category holding this item at m_ID has m_ID equipped.
-	/// </summary>
-	private bool IsEquipped()
-	{
-		InventoryManager inventory = SingletonMB<InventoryManager>.Instance;
-		foreach (ShopView.EShopCategory category in Enum.GetValues(typeof(ShopView.EShopCategory)))
-		{
-			UnlockableData[] data = inventory.GetCategoryData(category);
-			if (data != null && m_ID < data.Length && data[m_ID] == m_Data)
-				return inventory.GetEquippedID(category) == m_ID;
-		}
-		return false;
 	}
 	#endregion
 }

@@ -1,5 +1,4 @@
 public enum TackleResult
 {
-    Success,
-    Failure
+    Success
 }
