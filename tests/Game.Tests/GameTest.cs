@@ -40,7 +40,6 @@ namespace Game.Tests
             UserInfo.s_PersistentCurrency = null;
             RankingManager.s_PersistentXP = null;
             SROptions.Current.AllyPass = false;
-            SROptions.Current.ShockWave = false;
             SROptions.Current.AutoRun = false;
             DalmevanSauce.RewardedVideoWatched = true;
             // The SDK keeps premium in memory only, so a new process starts unpaid.

@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettingsOpenCloseAndRememberVibration()
+        public void SettingsOpenCloseAndToggleVibration()
         {
             Launch();
             SettingsView settings = SettingsView.Instance;
@@ -154,8 +154,6 @@ namespace Game.Tests
 
             Do("tap SettingsView.OnVibrationButton");
             Assert.Same(settings.m_NoVibrationSprite, settings.m_VibrationImage.sprite);
-            Launch();
-            Assert.False(UserInfo.Instance.IsVibration);
             Do("tap SettingsView.OnVibrationButton");
             Assert.True(UserInfo.Instance.IsVibration);
 

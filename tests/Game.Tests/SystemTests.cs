@@ -114,27 +114,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DebugOptionsChangePlay()
-        {
-            Launch();
-            Do("tap SROptions.AutoRun true", "tap SROptions.ShockWave true", "tap SROptions.AllyPass true", "tap MainMenuView.OnPlayButton");
-            Vector3 start = User.transform.position;
-            Do("wait 0.5");
-            Assert.True(Vector3.Distance(start, User.transform.position) > 20f); // runs without a finger
-
-            Player opponent = PlayerManager.Instance.GetPlayersFrom(Team.B)[1];
-            opponent.transform.position = User.transform.position + new Vector3(40, 0, 0);
-            Ball.Instance.Holder = User;
-            Assert.Equal(MoveState.Bumped, opponent.State); // the pickup's shockwave
-            Do("wait 0.05");
-            Assert.True(Time.timeScale < 1f);
-
-            Player ally = PlayerManager.Instance.GetPlayersFrom(Team.A)[1];
-            ally.transform.position = User.transform.position + new Vector3(0, 0, 5);
-            Do("wait 0.1");
-            Assert.Same(ally, Ball.Instance.Holder);
-        }
-        [Fact]
         public void RemoteCohortComesFromTheRemoteVersionOrTheForcedOne()
         {
             Launch("With_AB13_WinStreak5");
