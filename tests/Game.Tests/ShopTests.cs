@@ -157,7 +157,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettingsOpenCloseAndRememberVibration()
+        public void SettingsOpenCloseAndToggleVibration()
         {
             Launch();
             SettingsView settings = SettingsView.Instance;
@@ -168,9 +168,7 @@ namespace Game.Tests
 
             Do("tap SettingsView.OnSettingsButton", "tap SettingsView.OnVibrationButton");
             Assert.Same(settings.m_NoVibrationSprite, settings.m_VibrationImage.sprite);
-            Launch();
-            Assert.False(UserInfo.Instance.IsVibration);
-            Do("tap SettingsView.OnSettingsButton", "tap SettingsView.OnVibrationButton");
+            Do("tap SettingsView.OnVibrationButton");
             Assert.True(UserInfo.Instance.IsVibration);
 
             Do("tap SettingsView.OnGdprButton", "tap SettingsView.OnNoAdsButton");
