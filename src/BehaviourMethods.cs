@@ -7,7 +7,7 @@ using UnityEngine;
 public static class BehaviourMethods
 {
     /// <summary>
-    /// Players whose squared distance to the target is at most _SqrDistance, except _Exclude.
+    /// Players in play whose squared distance to the target is at most _SqrDistance, except _Exclude.
     /// </summary>
     public static List<Player> GetPlayersWithinDistanceFromTarget(Transform _Target, float _SqrDistance, Transform _Exclude)
     {
@@ -15,7 +15,7 @@ public static class BehaviourMethods
         List<Player> _Found = new List<Player>();
         for (int i = 0; i < _Players.Count; i++)
         {
-            if (_Players[i].transform == _Exclude)
+            if (_Players[i].transform == _Exclude || _Players[i].State == MoveState.Ragdoll)
                 continue;
             if ((_Players[i].transform.position - _Target.position).sqrMagnitude <= _SqrDistance)
                 _Found.Add(_Players[i]);

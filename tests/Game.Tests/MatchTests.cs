@@ -142,6 +142,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATackledHolderStaysDownUnderTheTacklersShockWave()
+        {
+            Launch("With_AB3_BallShockWave");
+            Do(c_Play);
+            Player holder = TeamPlayer(Team.B, 0);
+            TheBall.Holder = holder;
+            Place(User, -250, 0);
+            Place(holder, -250, 15);
+            EngineLoop.Step();
+
+            Assert.Same(User, TheBall.Holder);
+            Do("wait 1.2");
+            Assert.Equal(MoveState.Ragdoll, holder.State);
+        }
+
+        [Fact]
         public void MatchEffectsFollowTheBallTheUserAndTheContacts()
         {
             Launch();
