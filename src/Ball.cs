@@ -21,6 +21,7 @@ public class Ball : SingletonMB<Ball>
     // Pitch along z: team A's end line at -650, team B's at +650; each end zone is the last 50 units.
     private const float c_EndLine = 650f;
     private const float c_TouchDownLine = 600f;
+    private const float c_SideLine = 311f;
 
     [SerializeField] private Vector3 m_HolderOffset = new Vector3(0f, 10f, 0f);
 
@@ -137,9 +138,9 @@ public class Ball : SingletonMB<Ball>
 
     private bool IsInOpponentEndZone(Player _Player)
     {
-        // Team A attacks +z, team B attacks -z.
+        // Team A attacks +z, team B attacks -z; the end zone lies between the side lines (x from -311 to 311).
         float _Z = _Player.transform.position.z;
-        return _Player.Team == Team.A ? _Z > c_TouchDownLine : _Z < -c_TouchDownLine;
+        return Mathf.Abs(_Player.transform.position.x) <= c_SideLine && (_Player.Team == Team.A ? _Z > c_TouchDownLine : _Z < -c_TouchDownLine);
     }
     #endregion
 }

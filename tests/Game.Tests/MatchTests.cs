@@ -315,6 +315,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHolderOutsideTheSideLinesScoresNothing()
+        {
+            Launch();
+            Do(c_Play);
+            Place(User, -463, 620);
+            TheBall.Holder = User;
+            Do("wait 0.5");
+            Assert.Equal(GamePhase.KICKOFF, Phase);
+        }
+
+        [Fact]
         public void WithoutFingerTheUserRunsOnlyWithAutoRun()
         {
             Launch();
