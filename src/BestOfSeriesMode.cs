@@ -48,6 +48,8 @@ public class BestOfSeriesMode : GameMode
     public override void OnGameOver()
     {
         base.OnGameOver();
+        // A decided series records no further match, such as the end of its extra time.
+        if (IsOver()) return;
 
         // A tied match counts for nobody and does not advance the step, so it is played again
         // under the same label.

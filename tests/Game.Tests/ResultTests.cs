@@ -223,6 +223,25 @@ namespace Game.Tests
             Await(SUCCESS, 2.5f);
         }
 
+        // A lost series records no further match: its extra time, taken twice, ends on the failure screen.
+        [Fact]
+        public void ALostBestOfThreeTakenIntoExtraTimeTwiceEndsOnTheFailureScreen()
+        {
+            Kickoff("With_AB12_BestOfThree60s");
+            ScoreThenEnd(Team.B);
+            Do("tap GameModeView.OnSkip");
+            ScoreThenEnd(Team.B);
+            for (int i = 0; i < 2; i++)
+            {
+                Await(EXTRATIME, 2.5f);
+                Do("tap FailureView.OnShowRV");
+                EndPeriod();
+            }
+            Await(EXTRATIME, 2.5f);
+            Do("tap TimeStopView.ContinueToDefeat");
+            Assert.Equal(FAILURE, Phase);
+        }
+
         // Golden goal matches; an opponent touchdown takes a step away (never below zero) and never ends the run.
         [Fact]
         public void WinStreakOfFiveLosesAStepOnEachOpponentTouchdown()
