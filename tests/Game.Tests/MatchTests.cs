@@ -142,6 +142,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATackledHolderStaysDownUnderTheTacklersShockWave()
+        {
+            Launch("With_AB3_BallShockWave");
+            Do(c_Play);
+            Player holder = TeamPlayer(Team.B, 0);
+            TheBall.Holder = holder;
+            Place(User, -250, 0);
+            Place(holder, -250, 15);
+            EngineLoop.Step();
+
+            Assert.Same(User, TheBall.Holder);
+            Do("wait 1.2");
+            Assert.Equal(MoveState.Ragdoll, holder.State);
+        }
+
+        [Fact]
         public void MatchEffectsFollowTheBallTheUserAndTheContacts()
         {
             Launch();
@@ -296,6 +312,17 @@ namespace Game.Tests
             Place(ally, -250, -385);
             EngineLoop.Step();
             Assert.Same(ally, TheBall.Holder);
+        }
+
+        [Fact]
+        public void AHolderOutsideTheSideLinesScoresNothing()
+        {
+            Launch();
+            Do(c_Play);
+            Place(User, -463, 620);
+            TheBall.Holder = User;
+            Do("wait 0.5");
+            Assert.Equal(GamePhase.KICKOFF, Phase);
         }
 
         [Fact]
