@@ -175,7 +175,12 @@ namespace Host
             {
                 text.AppendLine($"ball at {Flat(ball.transform.position)}, held by {(ball.Holder ? ball.Holder.name : "nobody")}");
                 foreach (Player player in PlayerManager.Instance.GetPlayers())
-                    text.AppendLine($"  {player.name} ({player.PlayerType}, {player.State}) at {Flat(player.transform.position)}");
+                {
+                    // The shown skin and its team colour, while the player is on the pitch.
+                    Renderer skin = player.SkinController.GetComponentInChildren<Renderer>();
+                    text.AppendLine($"  {player.name} ({player.PlayerType}, {player.State}) at {Flat(player.transform.position)}"
+                        + (skin ? $" in {skin.sharedMaterial.name} {skin.name}" : ""));
+                }
             }
             foreach (CanvasGroup view in Object.FindObjectsOfType<CanvasGroup>())
             {
