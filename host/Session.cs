@@ -86,38 +86,31 @@ namespace Host
         static string Tap(string _Target, string _Argument)
         {
             int dot = _Target.IndexOf('.');
-            Action press;
+            bool debug = _Target.StartsWith("SROptions.");
+            Component button = null;
             if (dot < 0)
-            {
-                Component button = All(_Target).FirstOrDefault(b => Shown(b.gameObject)
+                button = All(_Target).FirstOrDefault(b => Shown(b.gameObject)
                     && (b.GetType().GetField("m_ID") ?? b.GetType().GetField("m_Category")).GetValue(b).ToString() == _Argument)
                     ?? throw new MissingMemberException("no " + _Target + " " + _Argument + " on screen");
-                press = () => Call(button, "Click");
-            }
-            else if (_Target.StartsWith("SROptions."))
+            else if (!debug && (!SceneBuilder.s_Buttons.TryGetValue(_Target, out GameObject shown) || !Shown(shown)))
+                throw new MissingMemberException("no " + _Target + " button on screen");
+
+            Input.SimulateMouseDown(Input.mousePosition);
+            Input.SimulateMouseUp(Input.mousePosition);
+            if (dot < 0)
+                Call(button, "Click");
+            else if (debug)
             {
                 PropertyInfo option = typeof(SROptions).GetProperty(_Target.Substring(dot + 1));
                 SROptions.NumberRangeAttribute range = option?.GetCustomAttribute<SROptions.NumberRangeAttribute>();
-                object value = option == null ? null : range == null ? _Argument
-                    : Math.Clamp(double.Parse(_Argument, CultureInfo.InvariantCulture), range.Min, range.Max);
-                press = () =>
-                {
-                    if (option != null)
-                        option.SetValue(SROptions.Current, Convert.ChangeType(value, option.PropertyType, CultureInfo.InvariantCulture));
-                    else
-                        Call(SROptions.Current, _Target.Substring(dot + 1));
-                };
+                if (option == null)
+                    Call(SROptions.Current, _Target.Substring(dot + 1));
+                else
+                    option.SetValue(SROptions.Current, Convert.ChangeType(range == null ? _Argument
+                        : Math.Clamp(double.Parse(_Argument, CultureInfo.InvariantCulture), range.Min, range.Max), option.PropertyType, CultureInfo.InvariantCulture));
             }
             else
-            {
-                if (!SceneBuilder.s_Buttons.TryGetValue(_Target, out GameObject button) || !Shown(button))
-                    throw new MissingMemberException("no " + _Target + " button on screen");
-                Component handler = Find(_Target.Substring(0, dot));
-                press = () => Call(handler, _Target.Substring(dot + 1), _Argument);
-            }
-            Input.SimulateMouseDown(Input.mousePosition);
-            Input.SimulateMouseUp(Input.mousePosition);
-            press();
+                Call(Find(_Target.Substring(0, dot)), _Target.Substring(dot + 1), _Argument);
             EngineLoop.Step();
             return "";
         }
