@@ -245,15 +245,15 @@ namespace Managers
 
         public void GameOver()
         {
-            // A Defeat with extra time disabled, or a Draw with overtime disabled, does nothing
-            // here, leaving the match in its current phase.
+            // A Defeat with extra time disabled, or a Draw with overtime disabled, goes to the result
+            // as a win does.
             switch (MatchResult)
             {
-                case MatchResult.Defeat:
-                    if (ExtraTimeActive) TransitionTo(GamePhase.EXTRATIME);
+                case MatchResult.Defeat when ExtraTimeActive:
+                    TransitionTo(GamePhase.EXTRATIME);
                     break;
-                case MatchResult.Draw:
-                    if (OverTimeActive) TransitionTo(GamePhase.OVERTIME);
+                case MatchResult.Draw when OverTimeActive:
+                    TransitionTo(GamePhase.OVERTIME);
                     break;
                 default:
                     Debug.LogWarning("GAME OVER | Overtime : " + m_IsOverTime);

@@ -98,6 +98,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADrawWithoutGoldenGoalEndsOnTheFailureScreen()
+        {
+            Kickoff();
+            try
+            {
+                Do("tap SROptions.GoaldenGoal false");
+                EndPeriod();
+                Await(FAILURE, 2.5f);
+                Assert.Equal(new[] { ENDTIME, FAILURE }, PhasesFrom(ENDTIME));
+            }
+            finally
+            {
+                Do("tap SROptions.GoaldenGoal true");
+            }
+        }
+
+        [Fact]
         public void ALossOffersExtraTimeThenContinuingShowsTheDefeat()
         {
             Kickoff();
