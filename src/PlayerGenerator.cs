@@ -103,29 +103,29 @@ public class PlayerGenerator : MonoBehaviour {
             new Carac(
                     m_MinBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
                     m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
-                    m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
-                    m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
+                    m_AverageBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
+                    m_StepBehaviour.m_DodgeNearestToSelf.m_ReactionTime,
                     false
                 ),
             new Carac(
                     m_MinBehaviour.m_BumpNearestToBall.m_ReactionTime,
                     m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime,
-                    m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime,
-                    m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime,
+                    m_AverageBehaviour.m_BumpNearestToBall.m_ReactionTime,
+                    m_StepBehaviour.m_BumpNearestToBall.m_ReactionTime,
                     false
                 ),
             new Carac(
                     m_MinBehaviour.m_DefendTouchDown.m_ReactionTime,
                     m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime,
-                    m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime,
-                    m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime,
+                    m_AverageBehaviour.m_DefendTouchDown.m_ReactionTime,
+                    m_StepBehaviour.m_DefendTouchDown.m_ReactionTime,
                     false
                 ),
             new Carac(
                     m_MinBehaviour.m_StraightToBall.m_ReactionTime,
                     m_MaxBehaviour.m_StraightToBall.m_ReactionTime,
-                    m_MaxBehaviour.m_StraightToBall.m_ReactionTime,
-                    m_MaxBehaviour.m_StraightToBall.m_ReactionTime,
+                    m_AverageBehaviour.m_StraightToBall.m_ReactionTime,
+                    m_StepBehaviour.m_StraightToBall.m_ReactionTime,
                     false
                 )
         };
