@@ -18,7 +18,7 @@ public class UserInfo : SingletonMB<UserInfo> {
     public static PersistentVariable<string> s_PersistentNickname;
     public string Name {
         get {
-            // Created on first read; the setter assumes the getter has already run at least once.
+            // Created on first use.
             if (s_PersistentNickname == null) {
                 s_PersistentNickname = new PersistentVariable<string>(c_NamePrefKey, c_DefaultName);
             }
@@ -26,6 +26,9 @@ public class UserInfo : SingletonMB<UserInfo> {
             return s_PersistentNickname.Value;
         }
         set {
+            if (s_PersistentNickname == null) {
+                s_PersistentNickname = new PersistentVariable<string>(c_NamePrefKey, c_DefaultName);
+            }
             s_PersistentNickname.Value = value;
         }
     }
@@ -46,6 +49,9 @@ public class UserInfo : SingletonMB<UserInfo> {
             return s_PersistentVibration.Value;
         }
         set {
+            if (s_PersistentVibration == null) {
+                s_PersistentVibration = new PersistentVariable<bool>(c_VibrationPrefKey, c_DefaultVibration);
+            }
             s_PersistentVibration.Value = value;
         }
     }
@@ -66,6 +72,9 @@ public class UserInfo : SingletonMB<UserInfo> {
             return s_PersistentCurrency.Value;
         }
         set {
+            if (s_PersistentCurrency == null) {
+                s_PersistentCurrency = new PersistentVariable<int>(c_CurrencyPrefKey, c_DefaultCurrency);
+            }
             // Stores first and then notifies, so listeners reading Currency see the new value.
             s_PersistentCurrency.Value = value;
             // Listeners are optional; with none attached the value is only stored.
