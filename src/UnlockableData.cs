@@ -137,7 +137,7 @@ public class UnlockableData : ScriptableObject
 			if (m_UnlockedNovelty != null && m_UnlockedNovelty.Value != value)
 			{
 				m_UnlockedNovelty.Value = value;
-				OnItemNoveltyChanged.Invoke();
+				OnItemNoveltyChanged?.Invoke();
 			}
 		}
 	}
@@ -178,6 +178,7 @@ public class UnlockableData : ScriptableObject
 	[ContextMenu("Clear Progress")]
 	public void ClearProgress()
 	{
+		Load();
 		Unlocked = m_UnlockedByDefault;
 		m_UnlockingProgression.Value = 0.0f;
 	}
