@@ -42,6 +42,7 @@ public class Player_Views : MonoBehaviour
                     m_BestScore += 100;
 
                     SuccessStarsView.Instance.Hide();
+                    MainMenuView.Instance.Show();
                     break;
 
                 case State.GAME:

@@ -63,7 +63,7 @@ namespace Dalmevan.LevelViews {
 				yield break;
 			}
 			yield return new WaitForSecondsRealtime(c_StarDelayDisplay);
-			for (int i = 0; i < m_Stars.Count; i++)
+			for (int i = 0; i < m_Stars.Count && i < _X; i++)
 			{
 				yield return new WaitForSecondsRealtime(c_StarIntervalDisplay);
 				if (m_Stars[i] == null)
