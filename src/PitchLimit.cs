@@ -53,9 +53,15 @@ public class PitchLimit : MonoBehaviour
         if (_Player)
         {
             Vector3 _Position = _Player.transform.position;
-            // Moves the player 10 units toward the centre on x, whichever wall was hit. The player
+            // Moves the player 10 units away from the wall it hit, the one nearest to it. The player
             // is then bumped opposite to its own direction.
-            _Position.x += (_Position.x > 0) ? -10f : 10f;
+            Vector3 _Gap = m_PitchLimits / 2f - new Vector3(Mathf.Abs(_Position.x), _Position.y, Mathf.Abs(_Position.z));
+            if (_Gap.x <= _Gap.z && _Gap.x <= _Gap.y)
+                _Position.x += (_Position.x > 0) ? -10f : 10f;
+            else if (_Gap.z <= _Gap.y)
+                _Position.z += (_Position.z > 0) ? -10f : 10f;
+            else
+                _Position.y -= 10f;
             _Player.transform.position = _Position;
             _Player.m_MoveSystem.m_PhysicBody.Speed = 30f;
             _Player.m_MoveSystem.m_PhysicBody.BumpDirection = -_Player.m_MoveSystem.m_PhysicBody.Direction;
