@@ -38,7 +38,7 @@ public class AdsManager : SingletonMB<AdsManager>
 		});
 	}
 
-	public void ShowRV(GamePhase _GameState)
+	public void ShowRV(GamePhase _Phase)
     {
 		DalmevanSauce.ShowRewardedVideo((_Watched) =>
 		{
@@ -46,9 +46,9 @@ public class AdsManager : SingletonMB<AdsManager>
 			// nothing.
 			if(_Watched)
 			{
-				switch (_GameState) {
+				switch (_Phase) {
 					case GamePhase.SUCCESS:
-						SingletonMB<RankingManager>.Instance.RefreshXP(_GameState);
+						SingletonMB<RankingManager>.Instance.RefreshXP(_Phase);
 						break;
 					case GamePhase.FAILURE:
 						SingletonMB<Managers.GameManager>.Instance.LoadExtraTime();

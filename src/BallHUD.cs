@@ -171,10 +171,10 @@ public class BallHUD : MonoBehaviour
         Vector3 _Intersection = Vector3.zero;
 
         Vector3 _BallPosition = m_Ball.transform.position.Flat();
-        Vector3 _PlayerPOsition = m_Player.transform.position.Flat();
+        Vector3 _PlayerPosition = m_Player.transform.position.Flat();
         // Only the out value is used, and it is expected to stay at zero when the segments do not
         // cross.
-        bool _IsCross = DalmevanMaths.Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, _PlayerPOsition, _BallPosition, out _Intersection);
+        bool _IsCross = DalmevanMaths.Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, _PlayerPosition, _BallPosition, out _Intersection);
 
         return _Intersection;
     }

@@ -36,7 +36,7 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
 
     private Puppet m_ShopPuppet;
     private Puppet m_PlayerPuppet;
-    private Puppet[] m_OpponnentPuppets;
+    private Puppet[] m_OpponentPuppets;
     private bool m_Animate; 
 
 
@@ -49,7 +49,7 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
         // Child order is fixed: index 0 is the user, 1 to 4 the opponents and 5 the shop; at least
         // six of each component must exist.
         m_PlayerPuppet = new Puppet(_SkinControllers[0], _Celebrations[0]);
-        m_OpponnentPuppets = new Puppet[] {
+        m_OpponentPuppets = new Puppet[] {
             new Puppet(_SkinControllers[1], _Celebrations[1]),
             new Puppet(_SkinControllers[2], _Celebrations[2]),
             new Puppet(_SkinControllers[3], _Celebrations[3]),
@@ -70,9 +70,9 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
     #region Start()
     void Start() {
 
-        for (int _Index = 0; _Index < m_OpponnentPuppets.Length; _Index++) {
+        for (int _Index = 0; _Index < m_OpponentPuppets.Length; _Index++) {
             // Refreshed with false, while the shop puppet below uses the default argument.
-            m_OpponnentPuppets[_Index].SkinController.RefreshSkins(false);
+            m_OpponentPuppets[_Index].SkinController.RefreshSkins(false);
         }
         m_PlayerPuppet.SkinController.RefreshSkins(false);
         m_ShopPuppet.SkinController.RefreshSkins();
@@ -163,20 +163,20 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
 
     #region SetOpponents()
     private void SetOpponents(bool _IsVictory) {
-        for (int _Index = 0; _Index < m_OpponnentPuppets.Length; _Index++) {
-            m_OpponnentPuppets[_Index].SkinController.ActiveSkin(m_PlayerManager.m_TeamBSkinIndex);
-            m_OpponnentPuppets[_Index].SkinController.Material = m_PlayerManager.m_TeamBMaterial.m_TeamMat;
+        for (int _Index = 0; _Index < m_OpponentPuppets.Length; _Index++) {
+            m_OpponentPuppets[_Index].SkinController.ActiveSkin(m_PlayerManager.m_TeamBSkinIndex);
+            m_OpponentPuppets[_Index].SkinController.Material = m_PlayerManager.m_TeamBMaterial.m_TeamMat;
 
             if (_IsVictory) {
                 // Indices 2 up to Count minus 1 hold the winning clips from the table.
                 int _RandomCelebIndex = Random.Range(2, m_Celebrations.Count);
                 string _Celebration = m_Celebrations.ElementAt(_RandomCelebIndex).Value;
-                m_OpponnentPuppets[_Index].Celebration.PlayAnimation(_Celebration);
+                m_OpponentPuppets[_Index].Celebration.PlayAnimation(_Celebration);
             } else {
                 // Only index 0 or 1, so sad or idle.
                 int _RandomCelebIndex = Random.Range(0, 2);
                 string _Celebration = m_Celebrations.ElementAt(_RandomCelebIndex).Value;
-                m_OpponnentPuppets[_Index].Celebration.PlayAnimation(_Celebration);
+                m_OpponentPuppets[_Index].Celebration.PlayAnimation(_Celebration);
             }
         }
     }
@@ -192,7 +192,7 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
 	#region ActivateCelebration()
 	public void ActivateCelebration(bool _IsActive)
 	{
-		for (int i = 0; i < m_OpponnentPuppets.Length; i++)
+		for (int i = 0; i < m_OpponentPuppets.Length; i++)
 		{
 			m_CelebrationStage.SetActive(_IsActive);
 		}

@@ -11,14 +11,14 @@ public class GameModeView : View<GameModeView>
     public BestOfSeriesSubView m_BestOfSeriesSubView;
     public WinStreakSubView m_WinStreakSubView;
 
-    private GameModeManager m_GameMode;
+    private GameModeManager m_GameModeManager;
     #endregion
 
     #region Monobehaviour methods
     protected override void Awake()
     {
         base.Awake();
-        m_GameMode = GameModeManager.Instance;
+        m_GameModeManager = GameModeManager.Instance;
     }
     #endregion
 
@@ -45,9 +45,9 @@ public class GameModeView : View<GameModeView>
         base.Show();
 
         // Exactly one subview is visible for a known mode; an unknown mode hides all three.
-        m_TimeBreakSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.TIME_BREAK);
-        m_BestOfSeriesSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.BEST_OF_SERIE);
-        m_WinStreakSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.TOUCHDOWN_STREAK);
+        m_TimeBreakSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.TIME_BREAK);
+        m_BestOfSeriesSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.BEST_OF_SERIE);
+        m_WinStreakSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.TOUCHDOWN_STREAK);
     }
 
     public void OnSkip()
@@ -55,7 +55,7 @@ public class GameModeView : View<GameModeView>
         // Interstitial runs before the break ends and kickoff starts.
         DalmevanSauce.ShowInterstitial();
 
-        m_GameMode.GameMode.OnGameStopBreak();
+        m_GameModeManager.GameMode.OnGameStopBreak();
 
         m_FsmManager.ChangePhase(GamePhase.KICKOFF);
     }

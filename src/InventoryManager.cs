@@ -12,8 +12,8 @@ public class InventoryManager : SingletonMB<InventoryManager>
 
     #region EVENTS
     public delegate void OnTeamColorChangedEvent(TeamColorData _NewColor);
-    public delegate void OnBallSkinChangedEvent(BallSkinData _ID);
-    public delegate void OnPlayerSkinChangedEvent(PlayerSkinData _ID);
+    public delegate void OnBallSkinChangedEvent(BallSkinData _NewBallSkin);
+    public delegate void OnPlayerSkinChangedEvent(PlayerSkinData _NewSkin);
     public delegate void OnCelebrationChangedEvent(CelebrationData _NewCelebration);
 
     public OnTeamColorChangedEvent OnTeamColorChanged;

@@ -25,10 +25,10 @@ public static class Physic
             IsBallHolder = _Body.BallHolder,
         };
     }
-    static bool IsFrontCollision(Vector3 _CollisionPoint, PhysicBody _Player)
+    static bool IsFrontCollision(Vector3 _CollisionPoint, PhysicBody _Body)
     {
-        Vector3 collisionDirection = (_CollisionPoint.Flat() - _Player.transform.position.Flat()).normalized;
-        float dotProduct = Vector3.Dot(_Player.transform.forward, collisionDirection);
+        Vector3 collisionDirection = (_CollisionPoint.Flat() - _Body.transform.position.Flat()).normalized;
+        float dotProduct = Vector3.Dot(_Body.transform.forward, collisionDirection);
         // Counts as front contact when the hit is within about 120 degrees either side of facing;
         // only hits from behind are excluded.
         return dotProduct > -0.5f;

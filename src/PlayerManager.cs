@@ -86,10 +86,10 @@ public class PlayerManager : SingletonMB<PlayerManager>
     
     Player CreatePlayer(Team _Team, PlayerType _PlayerType, int _PlayerIndex, string _Name)
     {
-        Player Player = SetPlayer(_Team, _PlayerType, _PlayerIndex);
-        SetHumanPlayer(Player);
-        SetLabel(Player, _Name);
-        return Player;
+        Player player = SetPlayer(_Team, _PlayerType, _PlayerIndex);
+        SetHumanPlayer(player);
+        SetLabel(player, _Name);
+        return player;
     }
     void CreateTeam(Team _Team, int _NbPlayers)
     {
@@ -99,8 +99,8 @@ public class PlayerManager : SingletonMB<PlayerManager>
         for (int i = 0; i < _NbPlayers; i++)
         {
             PlayerType playerType = DefinePlayerType(i, _Team);
-            Player Player = CreatePlayer(_Team, playerType, i, names[i]); 
-            m_Players.Add(Player);
+            Player player = CreatePlayer(_Team, playerType, i, names[i]); 
+            m_Players.Add(player);
         }
     }
     void AddControllers(Team _Team)
@@ -167,10 +167,10 @@ public class PlayerManager : SingletonMB<PlayerManager>
     }
     Player CreatePlayer(Team _Team, PlayerType _PlayerType, int _PlayerIndex, PlayerData _PlayerData)
     {
-        Player Player = SetPlayer(_Team, _PlayerType, _PlayerIndex);
-        SetHumanPlayer(Player);
-        SetLabel(Player, _PlayerData.m_PlayerName);
-        return Player;
+        Player player = SetPlayer(_Team, _PlayerType, _PlayerIndex);
+        SetHumanPlayer(player);
+        SetLabel(player, _PlayerData.m_PlayerName);
+        return player;
     }
     /// <summary>
     /// Reconfigures an existing team in place without spawning: reinitialises AI controllers, move
@@ -350,14 +350,14 @@ public class PlayerManager : SingletonMB<PlayerManager>
     Player SetPlayer(Team _Team, PlayerType _PlayerType, int _PlayerIndex)
     {
         Spawner[] spawns = m_TeamSpawnManager.Spawns(_Team);
-        Player Player = Instantiate(m_PlayerPrefab, spawns[_PlayerIndex].transform.position, Quaternion.identity).GetComponent<Player>();
-        Player.Team = _Team;
-        Player.PlayerType = _PlayerType;
-        Player.SkinController.Material = _Team == Team.A ? m_TeamAMaterial.m_TeamMat : m_TeamBMaterial.m_TeamMat;
-        Player.SkinController.ActiveSkin(_Team == Team.A ? m_TeamASkinIndex : m_TeamBSkinIndex);
-        Player.m_SpawnPosition = spawns[_PlayerIndex].transform;
+        Player player = Instantiate(m_PlayerPrefab, spawns[_PlayerIndex].transform.position, Quaternion.identity).GetComponent<Player>();
+        player.Team = _Team;
+        player.PlayerType = _PlayerType;
+        player.SkinController.Material = _Team == Team.A ? m_TeamAMaterial.m_TeamMat : m_TeamBMaterial.m_TeamMat;
+        player.SkinController.ActiveSkin(_Team == Team.A ? m_TeamASkinIndex : m_TeamBSkinIndex);
+        player.m_SpawnPosition = spawns[_PlayerIndex].transform;
 
-        return Player;
+        return player;
     }
     void SetLabel(Player _Player, string _Name)
     {

@@ -94,16 +94,16 @@ public class RankingManager : SingletonMB<RankingManager>
         _Final.Rank = DefineRank(ref _Final.Xp);
         
         // Detect le Champion
-        int ChampionLevel = m_RankData.m_Ranks.Length - 1;
-        if (_Final.Rank >= ChampionLevel)
+        int championRank = m_RankData.m_Ranks.Length - 1;
+        if (_Final.Rank >= championRank)
         {
-            _Final.RankName = m_RankData.m_Ranks[ChampionLevel].m_RankName;
-            _Final.SpriteRank = DefineRankSprite(ChampionLevel);
-            _Final.XpToReach = XpToReach(ChampionLevel);
-            _Final.RankColor = m_RankData.m_Ranks[ChampionLevel].m_RankColor;
+            _Final.RankName = m_RankData.m_Ranks[championRank].m_RankName;
+            _Final.SpriteRank = DefineRankSprite(championRank);
+            _Final.XpToReach = XpToReach(championRank);
+            _Final.RankColor = m_RankData.m_Ranks[championRank].m_RankColor;
             // Counts levels beyond the last rank: with 5 ranks and computed rank 7, ChampionLevel
             // is 7 minus 4, giving 3.
-            _Final.ChampionLevel = _Final.Rank - ChampionLevel;
+            _Final.ChampionLevel = _Final.Rank - championRank;
         }
         // Detect toutes les autres divisions (hormis Champion)
         else

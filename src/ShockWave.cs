@@ -30,8 +30,8 @@ public class ShockWave
 
         // The lookup gets the squared radius (60 becomes 3600), while the FX receives the plain
         // radius.
-        float _Radius = Mathf.Pow(m_Radius, 2);
-        List<Player> _PlayersInRange = BehaviourMethods.GetPlayersWithinDistanceFromTarget(m_Player.transform, _Radius, m_Player.transform);
+        float _SqrRadius = Mathf.Pow(m_Radius, 2);
+        List<Player> _PlayersInRange = BehaviourMethods.GetPlayersWithinDistanceFromTarget(m_Player.transform, _SqrRadius, m_Player.transform);
         // Teammates are removed first, so only opponents get knocked back.
         _PlayersInRange = BehaviourMethods.RemovePlayersFromTeam(m_Player.Team, _PlayersInRange);
         SingletonMB<PlayerManager>.Instance.BumpPlayersAwayFromTarget(_PlayersInRange, m_Player.transform, m_Strength);

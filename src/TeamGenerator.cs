@@ -62,14 +62,14 @@ public class TeamGenerator : MonoBehaviour {
     /// call.
     /// </summary>
     public TeamData DefineTeam(bool _IsEasy) {
-        TeamData[] _SelectedTeam = _IsEasy ? m_OpponentTeamsEasy : m_OpponentTeamsHard;
+        TeamData[] _SelectedTeams = _IsEasy ? m_OpponentTeamsEasy : m_OpponentTeamsHard;
 
         ScoreA = m_GameManager.ScoreTeamA;
         ScoreB = m_GameManager.ScoreTeamB;
 
         if (m_CurrentOpponent == null) {
             // First call only: rank 5 of champion 10 with 8 teams gives position 4, which is index 3.
-            m_CurrentOpponentIndex = Mathf.FloorToInt((float)m_PlayerRank * _SelectedTeam.Length / m_ChampionRank) - 1;
+            m_CurrentOpponentIndex = Mathf.FloorToInt((float)m_PlayerRank * _SelectedTeams.Length / m_ChampionRank) - 1;
         } else {
             switch (DefineIAProgress(1)) {
                 case IAProgress.Harder:
@@ -83,12 +83,12 @@ public class TeamGenerator : MonoBehaviour {
             }
         }
 
-        m_CurrentOpponentIndex = Mathf.Clamp(m_CurrentOpponentIndex, 0, _SelectedTeam.Length - 1);
+        m_CurrentOpponentIndex = Mathf.Clamp(m_CurrentOpponentIndex, 0, _SelectedTeams.Length - 1);
         Debug.Log(m_CurrentOpponentIndex);
-        m_CurrentOpponent = _SelectedTeam[m_CurrentOpponentIndex];
+        m_CurrentOpponent = _SelectedTeams[m_CurrentOpponentIndex];
         SingletonMB<Dalmevan.LevelViews.ProgressionView>.Instance.DisplayDebugInfo(m_CurrentOpponent);
 
-        return _SelectedTeam[m_CurrentOpponentIndex];
+        return _SelectedTeams[m_CurrentOpponentIndex];
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using Managers;
 public class TrackingManager : SingletonMB<TrackingManager>
 {
     // Private 
-    private static int m_MatchIndex = 0;
+    private static int s_MatchIndex = 0;
 
     private GameManager m_GameManager;
 
@@ -25,20 +25,20 @@ public class TrackingManager : SingletonMB<TrackingManager>
         int scoreDiff = Mathf.Max(scoreHumanTeam, scoreIATeam) - Mathf.Min(scoreHumanTeam, scoreIATeam);
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
         stringBuilder.Append("TrackMatchResult -> ");
-        stringBuilder.Append("[MatchIndex : ").Append(m_MatchIndex).Append(", ");
+        stringBuilder.Append("[MatchIndex : ").Append(s_MatchIndex).Append(", ");
         stringBuilder.Append("HumanScore : ").Append(scoreHumanTeam).Append(", ");
         stringBuilder.Append("IAScore : ").Append(scoreIATeam).Append(", ");
         stringBuilder.Append("ScoreDiff : ").Append(scoreDiff).Append("]");
         Debug.Log(stringBuilder.ToString());
         var parameters = new Dictionary<string, System.Object>();
-        parameters.Add("MatchIndex", m_MatchIndex);
+        parameters.Add("MatchIndex", s_MatchIndex);
         parameters.Add("HumanScore", scoreHumanTeam);
         parameters.Add("IAScore", scoreIATeam);
         parameters.Add("ScoreDiff", scoreDiff);
         DalmevanSauce.TrackCustomEvent(_EventName, parameters);
         // Static counter, so it keeps counting across scene reloads but restarts at zero on each
         // app launch.
-        m_MatchIndex++;
+        s_MatchIndex++;
     }
 
     public void TrackEquipItem(UnlockableData _Data)

@@ -24,16 +24,16 @@ public class WinStreakSubView : SubView {
 
 		for (int i = 0; i < m_MatchSeries.Count; ++i) {
 			if ((mode != null) && (m_GameModeManager.ModeValue > i)) {
-				var last = MatchResult.Draw;
+				var result = MatchResult.Draw;
 				if (i < stepIndex) {
-					last = MatchResult.Success;
+					result = MatchResult.Success;
 				}
 				if ((i == stepIndex) && mode.LastGameWasLost) {
 					m_MatchSeries[i].Show(i + 1, MatchResult.Defeat, i == m_GameModeManager.ModeValue - 1, true);
 				} else {
 					// With ModeValue 3 and step 1 after a win, dot 1 is Success with the last flag
 					// true, and dot 3 gets the final-dot flag.
-					m_MatchSeries[i].Show(i + 1, last, i == m_GameModeManager.ModeValue - 1, (i == stepIndex - 1) && !mode.LastGameWasLost);
+					m_MatchSeries[i].Show(i + 1, result, i == m_GameModeManager.ModeValue - 1, (i == stepIndex - 1) && !mode.LastGameWasLost);
 				}
 			} else {
 				m_MatchSeries[i].Hide();
