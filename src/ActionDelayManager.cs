@@ -9,7 +9,7 @@ public class ActionDelayManager : SingletonMB<ActionDelayManager> {
     private GameObject m_ActionDelayPrefab;
 
     public void DelayAction(float _Delay, System.Action _Action) {
-        GameObject _ActionDelayInstance = Instantiate(m_ActionDelayPrefab, this.transform);
+        GameObject _ActionDelayInstance = Instantiate(m_ActionDelayPrefab, transform);
         // The prefab must carry an ActionDelay component.
         _ActionDelayInstance.GetComponent<ActionDelay>().DelayAction(_Delay, _Action);
     }

@@ -174,7 +174,7 @@ public class BallHUD : MonoBehaviour
         Vector3 _PlayerPosition = m_Player.transform.position.Flat();
         // Only the out value is used, and it is expected to stay at zero when the segments do not
         // cross.
-        bool _IsCross = DalmevanMaths.Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, _PlayerPosition, _BallPosition, out _Intersection);
+        DalmevanMaths.Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, _PlayerPosition, _BallPosition, out _Intersection);
 
         return _Intersection;
     }

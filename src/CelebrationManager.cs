@@ -61,9 +61,9 @@ public class CelebrationManager : SingletonMB<CelebrationManager> {
         m_PlayerManager = SingletonMB<PlayerManager>.Instance;
 		m_InventoryManager = SingletonMB<InventoryManager>.Instance;
 		// Subscribes in Awake, so the FSM, inventory and shop view singletons must already exist.
-		m_FsmManager.onGamePhaseChanged += new FSMManager.OnGamePhaseChanged(GamePhaseChanged);
-		m_InventoryManager.OnCelebrationChanged += new InventoryManager.OnCelebrationChangedEvent(OnCelebrationChanged);
-		SingletonMB<ShopView>.Instance.OnShopCategoryChange += new ShopView.OnShopCategoryChangeEvent(OnShopCategoryChanged);
+		m_FsmManager.onGamePhaseChanged += GamePhaseChanged;
+		m_InventoryManager.OnCelebrationChanged += OnCelebrationChanged;
+		SingletonMB<ShopView>.Instance.OnShopCategoryChange += OnShopCategoryChanged;
 	}
     #endregion
 

@@ -40,11 +40,11 @@ public class FSMManager : SingletonMB<FSMManager> {
 	        case GamePhase.SUCCESS:
 				// Both outcomes report team A's score, which is the user's team.
 				DalmevanSauce.OnGameFinished(true, SingletonMB<Managers.GameManager>.Instance.ScoreTeamA);
-				SingletonMB<TrackingManager>.Instance.TrackMatchResult($"MatchWon");
+				SingletonMB<TrackingManager>.Instance.TrackMatchResult("MatchWon");
 		        break;
 	        case GamePhase.FAILURE:
 				DalmevanSauce.OnGameFinished(false, SingletonMB<Managers.GameManager>.Instance.ScoreTeamA);
-		        SingletonMB<TrackingManager>.Instance.TrackMatchResult($"MatchLost");
+		        SingletonMB<TrackingManager>.Instance.TrackMatchResult("MatchLost");
 		        break;
 		}
 

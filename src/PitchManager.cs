@@ -23,7 +23,7 @@ public class PitchManager : SingletonMB<PitchManager>
 
 	void Start()
 	{
-		// The debug option's starting value picks the first pitch.
+		// The debug option's starting value (1) picks the pitch.
 		SwitchPitch(SROptions.Current.Pitch);
 	}
 

@@ -357,9 +357,8 @@ namespace Managers
             GamePhase _Phase = m_ScoreTeamA > m_ScoreTeamB ? GamePhase.SUCCESS : GamePhase.FAILURE;
             m_FsmManager.ChangePhase(_Phase);
 
-            RankingManager _Rank = SingletonMB<RankingManager>.Instance;
             // XP is refreshed before OnGameOver listeners run.
-            _Rank.RefreshXP(_Phase);
+            SingletonMB<RankingManager>.Instance.RefreshXP(_Phase);
             OnGameOver(_Phase);
         }
         #endregion
