@@ -34,7 +34,7 @@ namespace Game.Tests
             return frames;
         }
 
-        #region Jobs
+        #region Play
         [Fact]
         public void PlayStartsKickoffWhereTheClockRunsTheFingerSteersAndTheAiMoves()
         {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 11-15, 20 and 22: shop, unlocks by play, purchases, settings, nickname, saved data, tracking.
+    /// Shop, unlocks by play, purchases, settings, nickname, saved data, tracking.
     /// </summary>
     public class ShopTests : GameTest
     {

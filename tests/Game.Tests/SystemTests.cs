@@ -85,7 +85,7 @@ namespace Game.Tests
             Assert.True(WaitUntil(() => Phase == GamePhase.TOUCHDOWN, 1));
             Assert.True(WaitUntil(() => Phase == GamePhase.KICKOFF, 5));
         }
-        // Debug options (job 17)
+        // Debug options
         [Fact]
         public void DebugOptionsChangeTheScene()
         {
@@ -144,7 +144,7 @@ namespace Game.Tests
             Assert.DoesNotContain("[SuccessStarsView]", Do("key RightArrow", "screen"));
         }
 
-        // Input components (job 24)
+        // Input components
         class TapRecorder : MonoBehaviour, ITapController
         {
             public List<Vector3> m_Taps = new List<Vector3>();
@@ -209,7 +209,7 @@ namespace Game.Tests
             Assert.Equal(10, m_Logs.Where(pool.Contains).Distinct().Count());
         }
 
-        // Traits and dictionaries (job 26)
+        // Traits and dictionaries
         [Fact]
         public void TraitsScaleByDifficultyWithinTheGeneratorRanges()
         {
